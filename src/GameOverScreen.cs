@@ -166,7 +166,7 @@ public class GameOverScreen : MonoBehaviour {
 		creditsBtn.collider.enabled = false;
 		
 		// isOptions is true only when this panel came from ShowOptions, so the current settings
-		// are posted only when leaving options. The defaults must match those used where the
+		// are posted and logged only when leaving options. The defaults must match those used where the
 		// settings are read, such as sounds = 1 in MedalSound.
 		if (isOptions) {
 			StartCoroutine(SendEvent("noblood = " + PlayerPrefs.GetInt("noblood", 0)));
@@ -174,7 +174,7 @@ public class GameOverScreen : MonoBehaviour {
 			StartCoroutine(SendEvent("secrets = " + PlayerPrefs.GetInt("secrets", 1)));
 		}
 		
-		if (GoogleAnalytics.instance) {
+		if (isOptions && GoogleAnalytics.instance) {
 			GoogleAnalytics.instance.LogScreen("NoBlood=" + PlayerPrefs.GetInt("noblood", 0));
 			GoogleAnalytics.instance.LogScreen("Sounds=" + PlayerPrefs.GetInt("sounds", 1));
 			GoogleAnalytics.instance.LogScreen("Secrets=" + PlayerPrefs.GetInt("secrets", 1));
