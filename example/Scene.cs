@@ -92,6 +92,7 @@ public static class Scene
 		btnPlay.fireworksSound = Clips("fireworksSound", 2);
 		btnPlay.applausesSound = new AudioClip("applausesSound");
 		btnPlay.fireworks = new[] { Hidden(Add("Firework", false, true)) };
+		playBtn.AddComponent<PurchaseListener>();
 
 		var screen = Add("GameOverScreen", false, false, "GameOverScreen").AddComponent<GameOverScreen>();
 		screen.creditsText = Hidden(Add("CreditsText", true, true));

@@ -171,4 +171,17 @@ public class GameOverScreenTests : SceneTest
 		Assert.False(credits.activeSelf);
 		Assert.True(Find("Pig").activeSelf && Find("Locker").activeSelf && Find("PlayBtn").collider.enabled);
 	}
+
+	[Fact]
+	public void LockerStaysAwayOnceTheAnimalIsBought ()
+	{
+		Start();
+		GoogleIAB.paid = true;
+		Engine.Click(Find("PlayBtn"));
+		var screen = Get<GameOverScreen>("GameOverScreen");
+		screen.ShowCredits();
+		screen.HideCredits();
+		Engine.Step(0.7f);
+		Assert.False(Find("Locker").activeSelf);
+	}
 }
