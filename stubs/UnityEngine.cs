@@ -415,7 +415,7 @@ namespace UnityEngine
 		{
 			for (int frame = 0; frame < Math.Round(seconds * 60); frame++) {
 				now += 1.0 / 60;
-				var behaviours = objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+				var behaviours = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 				foreach (var behaviour in behaviours.Where(b => Live(b) && !b.started)) {
 					behaviour.started = true;
 					Call(behaviour, "Start", null);
