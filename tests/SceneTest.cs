@@ -24,7 +24,6 @@ public abstract class SceneTest : IDisposable
 	public void Dispose ()
 	{
 		Console.SetOut(console);
-		GoogleIAB.paid = false;
 	}
 
 	// Builds the scene of the level and runs its first frame.
