@@ -233,7 +233,7 @@ public class BtnPlay : MonoBehaviour
 		form.AddField("os",SystemInfo.operatingSystem.ToString());
 		form.AddField("userid",SystemInfo.deviceUniqueIdentifier.ToString());
 		form.AddField("event", @event);
-		WWW w = new WWW("http://privovex.example/cafepanel/insertEvent.php", form);
+		WWW w = new WWW("https://privovex.example/cafepanel/insertEvent.php", form);
 		yield return w;
 	}
 }

@@ -910,7 +910,7 @@ public class GameOverScreen : MonoBehaviour {
 		form.AddField("userid", SystemInfo.deviceUniqueIdentifier.ToString());
 		form.AddField ("event", @event);
 		
-		var w = new WWW("http://studio.example/panel/insertEvent.php", form);
+		var w = new WWW("https://studio.example/panel/insertEvent.php", form);
 		yield return w;
 	}
 }

@@ -42,7 +42,7 @@ public class Manager : MonoBehaviour
 		form.AddField("os", SystemInfo.operatingSystem.ToString());
 		form.AddField("userid", SystemInfo.deviceUniqueIdentifier.ToString());
 		form.AddField("event", "Opened Game");
-		WWW w = new WWW("http://games.example/panel/insertEvent.php", form);
+		WWW w = new WWW("https://games.example/panel/insertEvent.php", form);
 		// The coroutine ends once the request finishes; the response and any error go unread.
 		yield return w;
     }
@@ -83,7 +83,7 @@ public class Manager : MonoBehaviour
 		form.AddField("userid", SystemInfo.deviceUniqueIdentifier.ToString());
 		// The form matches the startup one apart from the character and event values.
 		form.AddField("event", @event);
-		WWW w = new WWW("http://games.example/panel/insertEvent.php", form);
+		WWW w = new WWW("https://games.example/panel/insertEvent.php", form);
 		yield return w;
     }
 }

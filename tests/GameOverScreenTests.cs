@@ -4,7 +4,7 @@ using Xunit;
 
 public class GameOverScreenTests : SceneTest
 {
-	const string ScreenUrl = "http://studio.example/panel/insertEvent.php";
+	const string ScreenUrl = "https://studio.example/panel/insertEvent.php";
 
 	static GameOverScreen ShowScore (int best, int score)
 	{

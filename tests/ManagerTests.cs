@@ -3,7 +3,7 @@ using Xunit;
 
 public class ManagerTests : SceneTest
 {
-	const string ManagerUrl = "http://games.example/panel/insertEvent.php";
+	const string ManagerUrl = "https://games.example/panel/insertEvent.php";
 
 	[Fact]
 	public void GameStartLogsCreatesTheBannerSignsInAndPostsTheOpening ()
@@ -51,8 +51,8 @@ public class ManagerTests : SceneTest
 		screen.StartCoroutine(screen.SendEvent("Tapped"));
 		Assert.Equal(new[] {
 			Post(ManagerUrl, "mschicken", "Tapped"),
-			Post("http://privovex.example/cafepanel/insertEvent.php", "mschicken", "Tapped"),
-			Post("http://studio.example/panel/insertEvent.php", "mschicken", "Tapped") }, Lines);
+			Post("https://privovex.example/cafepanel/insertEvent.php", "mschicken", "Tapped"),
+			Post("https://studio.example/panel/insertEvent.php", "mschicken", "Tapped") }, Lines);
 	}
 
 	[Fact]
