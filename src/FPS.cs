@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 
 [Serializable]
@@ -13,8 +12,7 @@ public class FPS : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Start() {
-        bool guiTextCond = !((bool)((UnityEngine.Object)this.guiText));
-        if (guiTextCond) {
+        if (!this.guiText) {
             UnityEngine.MonoBehaviour.print("FramesPerSecond needs a GUIText component!");
             this.enabled = false;
         } else this.timeleft = this.updateInterval;
@@ -26,11 +24,10 @@ public class FPS : UnityEngine.MonoBehaviour {
         // of 0.5 and 60 real frames a second it adds 30.
         this.accum += UnityEngine.Time.timeScale / UnityEngine.Time.deltaTime;
         ++this.frames;
-        bool timeleftCond = !(this.timeleft > 0.0);
-        if (!timeleftCond) return;
+        if (this.timeleft > 0.0) return;
         // Averaging per-frame rates keeps a single long frame from dragging the display down as
         // much as frames divided by time would.
-        this.guiText.text = RuntimeServices.op_Addition("", ((float)((float)accum / frames)).ToString("f2"));
+        this.guiText.text = (accum / frames).ToString("f2");
         this.timeleft = updateInterval;
         this.accum = 0.0F;
         this.frames = 0;

@@ -1,21 +1,9 @@
-// Stand-in for Boo's runtime library (Boo.Lang): the Hash type and the string joining that the
-// scripts compiled from Boo call.
+// Stand-in for Boo's runtime library (Boo.Lang): the Hash type that the play button's tweens use.
 using System.Collections;
 
 namespace Boo.Lang
 {
 	public class Hash : Hashtable
 	{
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static string op_Addition (string lhs, string rhs)
-		{
-			return lhs + rhs;
-		}
 	}
 }
