@@ -16,11 +16,10 @@ public class ExplodePieces : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Start() {
-        bool run = explodePointParent;
         // The pieces are pushed from the parent's position, so each piece needs a parent transform
         // when the delay ends.
-        if (run) Invoke("DelayExplosion", 0.01F);
-        else this.rigidbody.AddExplosionForce(40F, ((UnityEngine.GameObject)UnityEngine.GameObject.FindGameObjectWithTag("Player")).transform.position, 0F, 0F);
+        if (explodePointParent) Invoke("DelayExplosion", 0.01F);
+        else this.rigidbody.AddExplosionForce(40F, UnityEngine.GameObject.FindGameObjectWithTag("Player").transform.position, 0F, 0F);
     }
 
     public virtual void Destroy() {
@@ -31,7 +30,7 @@ public class ExplodePieces : UnityEngine.MonoBehaviour {
         this.rigidbody.AddRelativeForce(new UnityEngine.Vector3(0F, relativeForceY, 0F));
         // Random.Range with ints leaves out the upper bound, so each torque axis falls between
         // -100 and 99.
-        this.rigidbody.AddTorque(new UnityEngine.Vector3(((float)UnityEngine.Random.Range(-100, 100)), ((float)UnityEngine.Random.Range(-100, 100)), ((float)UnityEngine.Random.Range(-100, 100))));
+        this.rigidbody.AddTorque(new UnityEngine.Vector3(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100)));
         // Jittering the centre by up to one unit on each axis sends pieces off at different
         // angles.
         this.rigidbody.AddExplosionForce(explodePointParentForce, this.transform.parent.transform.position + new UnityEngine.Vector3(UnityEngine.Random.Range(-1.0F, 1.0F), UnityEngine.Random.Range(-1.0F, 1.0F), UnityEngine.Random.Range(-1.0F, 1.0F)), 0F, 0F);
