@@ -8,13 +8,11 @@ public class Manager : MonoBehaviour
 
     public System.Collections.IEnumerator Start()
     {		
-		float newframeRate = 60;
-		
 		// Logging happens only when a GoogleAnalytics instance exists in the scene.
 		if( GoogleAnalytics.instance )
 			GoogleAnalytics.instance.LogScreen("Game Start");
 		
-		Application.targetFrameRate = (int)newframeRate;
+		Application.targetFrameRate = 60;
 		
 		// A NoBanner value other than 0 skips creating the banner, so HideBanner and ShowBanner
 		// then act on no banner.
