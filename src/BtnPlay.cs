@@ -142,7 +142,7 @@ public class BtnPlay : MonoBehaviour
 		Unlock(true);
 	}
 	
-	public virtual void Unlock (bool @bool) {
+	public virtual void Unlock (bool justBought) {
 		if (playIsLocked) {
 			if (GoogleAnalytics.instance) {
 				switch (Application.loadedLevel) {
@@ -169,7 +169,7 @@ public class BtnPlay : MonoBehaviour
 			PlayerPrefs.SetInt("NoBanner",1);
 			if (GameObject.FindGameObjectWithTag("Manager"))
 				GameObject.FindGameObjectWithTag("Manager").SendMessage("HideBanner", SendMessageOptions.DontRequireReceiver);
-			if (@bool) {
+			if (justBought) {
 				if (PlayerPrefs.GetInt("sounds", 1) == 1)
 					AudioSource.PlayClipAtPoint(cashSound, Vector3.zero);
 				Invoke("DoApplauses", 0.5F);
